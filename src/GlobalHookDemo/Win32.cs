@@ -10,9 +10,9 @@ namespace GlobalHookDemo
 	class Win32
 
 	{	
-		public const int VK_MENU = 0xA0;
-		public const int VK_SHIFT = 0xA2;
-		public const int VK_CONTROL = 0xA4;
+		public const int VK_MENU = 0xA4;
+		public const int VK_SHIFT = 0xA0;
+		public const int VK_CONTROL = 0xA2;
 		[DllImport ("user32.dll")]
 		public static extern short GetKeyState( int nVirtKey);
 	}

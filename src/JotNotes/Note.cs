@@ -116,6 +116,12 @@ namespace JotNotes
             hasChanged = true;
         }
 
+        private void moveLabel_MouseDown(object sender, MouseEventArgs e)
+        {
+            // The offset from the cursor to the note's corner, kept while the note is dragged.
+            ptOffset = new Point(Left - Control.MousePosition.X, Top - Control.MousePosition.Y);
+        }
+
         private void moveLabel_MouseMove(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
@@ -129,6 +135,8 @@ namespace JotNotes
 
         private void sizeLabel_MouseDown(object sender, MouseEventArgs e)
         {
+            frmWidth = Width;
+            frmHeight = Height;
             frmRectangle.Location = new Point(Left, Top);
             frmRectangle.Size = new Size(frmWidth, frmHeight);
             ControlPaint.DrawReversibleFrame(frmRectangle, Color.Empty, FrameStyle.Thick);
@@ -183,10 +191,8 @@ namespace JotNotes
                 frmRectangle.Location = new Point(Left, Top);
                 frmRectangle.Size = new Size(frmWidth, frmHeight);
                 ControlPaint.DrawReversibleFrame(frmRectangle, Color.Empty, FrameStyle.Thick);
+                hasChanged = true;
             }
-            // This runs on any mouse move over the grip, even with no button pressed, so hovering
-            // is enough to mark the note as changed.
-            hasChanged = true;
         }
 
         private void noteBackColorLabel_Click(object sender, EventArgs e)
@@ -328,11 +334,11 @@ namespace JotNotes
             // Every entry in the size list is a whole number, so int.Parse succeeds for any picked
             // item.
             float size = int.Parse(fontSizeComboBox.SelectedItem.ToString());
-            // Only the family is carried over, so the size change drops any bold, italic or
-            // underline on the selection.
+            // The family and style are carried over; a mixed selection has neither.
             noteDetailsRichEditBox.SelectionFont = new Font(
                 noteDetailsRichEditBox.SelectionFont == null ? FontFamily.Families[0] : noteDetailsRichEditBox.SelectionFont.FontFamily,
-                size);
+                size,
+                noteDetailsRichEditBox.SelectionFont == null ? FontStyle.Regular : noteDetailsRichEditBox.SelectionFont.Style);
             fontSizeComboBox.Visible = false;
             noteDetailsRichEditBox.Focus();
         }
@@ -354,11 +360,12 @@ namespace JotNotes
 
         private void fontTypeComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // A mixed selection has no single size, so it falls back to 10 points and drops any
+            // A mixed selection has no single size or style, so it falls back to 10 points and no
             // style.
             noteDetailsRichEditBox.SelectionFont = new Font(
                 fontTypeComboBox.SelectedItem.ToString(),
-                noteDetailsRichEditBox.SelectionFont == null ? 10f : noteDetailsRichEditBox.SelectionFont.Size);
+                noteDetailsRichEditBox.SelectionFont == null ? 10f : noteDetailsRichEditBox.SelectionFont.Size,
+                noteDetailsRichEditBox.SelectionFont == null ? FontStyle.Regular : noteDetailsRichEditBox.SelectionFont.Style);
             fontTypeComboBox.Visible = false;
             noteDetailsRichEditBox.Focus();
         }

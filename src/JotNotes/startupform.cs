@@ -185,7 +185,7 @@ namespace JotNotes
 		{
 			// The single-instance check counts running processes whose name matches this
 			// executable's file name, and the current process counts itself.
-			string[] currentProcessInfo = Assembly.GetExecutingAssembly().Location.Split("\\".ToCharArray());
+			string[] currentProcessInfo = Assembly.GetExecutingAssembly().Location.Split(Path.DirectorySeparatorChar);
 			string processName = currentProcessInfo[currentProcessInfo.Length-1];
 			// Backslashes and single quotes are escaped so the name stays inside the quoted string
 			// of the WMI query.
@@ -275,8 +275,8 @@ namespace JotNotes
 		}
 
 		/// <summary>
-		/// Closing only hides the form; the program ends through ExitApplication calling
-		/// Application.Exit.
+		/// Closing only hides the form; the program ends through ExitApplication, which removes
+		/// this handler before it calls Application.Exit.
 		/// </summary>
 		private void StartUpForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
@@ -369,6 +369,7 @@ namespace JotNotes
 			// Changed notes are saved before the tray icon is removed and the message loop ends.
 			this.SaveAllChangedNotes();
 			this.notifyIcon.Visible = false;
+			this.Closing -= new System.ComponentModel.CancelEventHandler(this.StartUpForm_Closing);
 			Application.Exit();
 		}
 
@@ -506,7 +507,7 @@ namespace JotNotes
 
 			xpni = xpn.Select("Options/DefaultOpacity");
 			if(xpni.MoveNext())
-				this.defaultOpacity = (int)(100*Double.Parse(xpni.Current.Value));
+				this.defaultOpacity = Double.Parse(xpni.Current.Value);
 
 			xpni = xpn.Select("Options/SaveInterval");
 			if(xpni.MoveNext())
