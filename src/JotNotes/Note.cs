@@ -522,6 +522,9 @@ namespace JotNotes
             if (iterator.MoveNext())
                 SetTopMost(bool.Parse(iterator.Current.Value));
 
+            // Mono sets a rich text box's contents to its own font when the box's window is made,
+            // so the window is made, by asking for its handle, before the contents are loaded.
+            IntPtr contentsHandle = noteDetailsRichEditBox.Handle;
             noteDetailsRichEditBox.Clear();
             string contentsPath = notesDirectory.FullName + Path.DirectorySeparatorChar + noteFileString + ".rtf";
             if (File.Exists(contentsPath))
