@@ -29,8 +29,15 @@ namespace System.Management
 			ArrayList found = new ArrayList();
 			foreach(Process process in Process.GetProcesses())
 			{
-				if(string.Equals(ProgramFileName(process), name, StringComparison.OrdinalIgnoreCase))
-					found.Add(new ManagementObject());
+				try
+				{
+					if(string.Equals(ProgramFileName(process), name, StringComparison.OrdinalIgnoreCase))
+						found.Add(new ManagementObject());
+				}
+				catch(InvalidOperationException)
+				{
+					// The process ended while the list was read.
+				}
 			}
 			return new ManagementObjectCollection(found);
 		}

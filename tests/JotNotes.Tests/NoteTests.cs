@@ -187,5 +187,53 @@ namespace JotNotes.Tests
             Mouse(grip, "OnMouseUp", MouseButtons.Left);
             Assert.Equal(size, opened.Size);
         }
+
+        [Fact]
+        public void TrashAsksFirstAndYesDeletesTheNote()
+        {
+            Note note = NewNote();
+            WriteAndClose(note, "Old", "text");
+            NotesMenuItem("Old").PerformClick();
+            Pump(200);
+            Note opened = (Note)OpenNotes[0];
+            string basePath = Path.Combine(NotesFolder, opened.NoteFileName);
+
+            WhenShown("MessageBoxForm", delegate (Form box) { box.DialogResult = DialogResult.No; });
+            Click(Icon(opened, "trashLabel"));
+            Assert.True(File.Exists(basePath + ".xml") && File.Exists(basePath + ".rtf"));
+            Assert.True(opened.Visible);
+
+            WhenShown("MessageBoxForm", delegate (Form box) { box.DialogResult = DialogResult.Yes; });
+            Click(Icon(opened, "trashLabel"));
+            Pump(200);
+            Assert.False(File.Exists(basePath + ".xml") || File.Exists(basePath + ".rtf"));
+            Assert.Empty(OpenNotes);
+            Assert.Null(NotesMenuItem("Old"));
+            Assert.False(TrayItem("notesMI").Enabled);
+        }
+
+        [Fact]
+        public void HideAllSavesAndClosesAndShowAllOpensEverySavedNote()
+        {
+            WriteAndClose(NewNote(), "One", "first");
+            Pump(1100); // a note's file is named by the second of its first save
+            Note second = NewNote();
+            WriteAndClose(second, "Two", "second");
+            NotesMenuItem("Two").PerformClick();
+            Pump(200);
+            Note changed = (Note)OpenNotes[0];
+            Contents(changed).Text = "second, changed";
+
+            TrayItem("hideAllMI").PerformClick();
+            Pump(200);
+            Assert.Empty(OpenNotes);
+            Assert.Contains("changed", File.ReadAllText(Path.Combine(NotesFolder, second.NoteFileName + ".rtf")));
+
+            TrayItem("showAllMI").PerformClick();
+            Pump(200);
+            Assert.Equal(2, OpenNotes.Count);
+            foreach (Note note in OpenNotes)
+                Assert.True(note.Visible);
+        }
     }
 }
