@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
-using System.Threading;
 using System.Windows.Forms;
 
 namespace GlobalHookDemo
@@ -30,13 +29,15 @@ namespace GlobalHookDemo
 		private IntPtr hKeyboardHook = IntPtr.Zero;
 		// Kept in a field so that the collector leaves the delegate alive while the hook calls it.
 		private HookProc keyboardHookProcedure;
-		private SynchronizationContext startContext;
+		// A window of the thread that called Start, through which KeyDown is raised on it.
+		private Control startThread;
 
 		public void Start()
 		{
 			if(hKeyboardHook != IntPtr.Zero)
 				return;
-			startContext = SynchronizationContext.Current ?? new SynchronizationContext();
+			startThread = new Control();
+			startThread.CreateControl();
 			keyboardHookProcedure = new HookProc(KeyboardHookProc);
 			hKeyboardHook = SetWindowsHookEx(WH_KEYBOARD_LL, keyboardHookProcedure, Marshal.GetHINSTANCE(typeof(UserActivityHook).Module), 0);
 			if(hKeyboardHook == IntPtr.Zero)
@@ -66,7 +67,7 @@ namespace GlobalHookDemo
 				if((Win32.GetKeyState(Win32.VK_SHIFT) & 0x80) != 0)
 					keyData |= Keys.Shift;
 				KeyEventArgs e = new KeyEventArgs(keyData);
-				startContext.Post(delegate { if(KeyDown != null) KeyDown(this, e); }, null);
+				startThread.BeginInvoke((MethodInvoker)delegate { if(KeyDown != null) KeyDown(this, e); });
 			}
 			return CallNextHookEx(hKeyboardHook, nCode, wParam, lParam);
 		}
