@@ -42,6 +42,8 @@ namespace GlobalHookDemo
 			hKeyboardHook = SetWindowsHookEx(WH_KEYBOARD_LL, keyboardHookProcedure, Marshal.GetHINSTANCE(typeof(UserActivityHook).Module), 0);
 			if(hKeyboardHook == IntPtr.Zero)
 				throw new Win32Exception(Marshal.GetLastWin32Error());
+			// The hook ends with the program, as Windows ends it with the thread that set it.
+			Application.ApplicationExit += delegate { Stop(); };
 		}
 
 		public void Stop()

@@ -154,7 +154,9 @@ namespace JotNotes.Tests
         [Fact]
         public void ExitSavesTheChangedNotesAndEndsTheProcess()
         {
-            Process tray = Start("trayer", "--edge bottom --align right --widthtype pixel --width 100 --heighttype pixel --height 24");
+            // With the hotkeys on too, whose hook has a thread of its own here.
+            File.WriteAllText(Path.Combine(folder, "options.xml"), "<Options><EnableGlobalHotKeys>True</EnableGlobalHotKeys></Options>");
+            Start("trayer", "--edge bottom --align right --widthtype pixel --width 100 --heighttype pixel --height 24");
             Process program = StartJotNotes();
             Assert.True(WaitFor(() => Windows(program, "JotNotes").Length == 0), "the splash did not fade out");
 
