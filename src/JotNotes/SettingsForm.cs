@@ -61,7 +61,7 @@ namespace JotNotes
 			// 
 			this.opacityLabel.Location = new System.Drawing.Point(8, 44);
 			this.opacityLabel.Size = new System.Drawing.Size(120, 16);
-			this.opacityLabel.Text = "Opacity:";
+			this.opacityLabel.Text = "Opacity: 70";
 			// 
 			// opacityTrackBar
 			// 
@@ -71,6 +71,7 @@ namespace JotNotes
 			this.opacityTrackBar.Size = new System.Drawing.Size(136, 45);
 			this.opacityTrackBar.TickFrequency = 5;
 			this.opacityTrackBar.Value = 70;
+			this.opacityTrackBar.ValueChanged += new System.EventHandler(this.opacityTrackBar_ValueChanged);
 			// 
 			// saveIntervalLabel
 			// 
@@ -174,6 +175,11 @@ namespace JotNotes
 			colorDialog.Color = this.backColorButton.BackColor;
 			if(colorDialog.ShowDialog() == DialogResult.OK)
 				this.backColorButton.BackColor = colorDialog.Color;
+		}
+
+		private void opacityTrackBar_ValueChanged(object sender, System.EventArgs e)
+		{
+			this.opacityLabel.Text = "Opacity: " + this.opacityTrackBar.Value;
 		}
 
 		private void okButton_Click(object sender, System.EventArgs e)
