@@ -50,9 +50,7 @@ namespace JotNotes.Tests
             Click(Icon(note, "boldLabel"));
             WriteAndClose(note, "Shopping", Contents(note).Text);
 
-            NotesMenuItem("Shopping").PerformClick();
-            Pump(300);
-            Note opened = (Note)OpenNotes[OpenNotes.Count - 1];
+            Note opened = Open("Shopping");
 
             Assert.NotSame(note, opened);
             Assert.Equal("Shopping", Get<TextBox>(opened, "noteTitleTextBox").Text);
@@ -172,11 +170,8 @@ namespace JotNotes.Tests
         [Fact]
         public void GripChangesNothingWithoutADrag()
         {
-            Note note = NewNote();
-            WriteAndClose(note, "Grip", "text");
-            NotesMenuItem("Grip").PerformClick();
-            Pump(200);
-            Note opened = (Note)OpenNotes[0];
+            WriteAndClose(NewNote(), "Grip", "text");
+            Note opened = Open("Grip");
             Size size = opened.Size;
             Label grip = Icon(opened, "sizeLabel");
 
@@ -191,11 +186,8 @@ namespace JotNotes.Tests
         [Fact]
         public void TrashAsksFirstAndYesDeletesTheNote()
         {
-            Note note = NewNote();
-            WriteAndClose(note, "Old", "text");
-            NotesMenuItem("Old").PerformClick();
-            Pump(200);
-            Note opened = (Note)OpenNotes[0];
+            WriteAndClose(NewNote(), "Old", "text");
+            Note opened = Open("Old");
             string basePath = Path.Combine(NotesFolder, opened.NoteFileName);
 
             WhenShown("MessageBoxForm", delegate (Form box) { box.DialogResult = DialogResult.No; });
@@ -219,10 +211,7 @@ namespace JotNotes.Tests
             Pump(1100); // a note's file is named by the second of its first save
             Note second = NewNote();
             WriteAndClose(second, "Two", "second");
-            NotesMenuItem("Two").PerformClick();
-            Pump(200);
-            Note changed = (Note)OpenNotes[0];
-            Contents(changed).Text = "second, changed";
+            Contents(Open("Two")).Text = "second, changed";
 
             TrayItem("hideAllMI").PerformClick();
             Pump(200);

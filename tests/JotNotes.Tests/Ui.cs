@@ -152,6 +152,14 @@ namespace JotNotes.Tests
             return null;
         }
 
+        /// <summary>Opens a saved note from the tray's Notes submenu.</summary>
+        protected Note Open(string title)
+        {
+            NotesMenuItem(title).PerformClick();
+            Pump(200);
+            return (Note)OpenNotes[OpenNotes.Count - 1];
+        }
+
         protected static string NoteInfo(Note note)
         {
             return File.ReadAllText(Path.Combine(NotesFolder, note.NoteFileName + ".xml"));
