@@ -36,14 +36,17 @@ namespace GlobalHookDemo
 		{
 			if(hKeyboardHook != IntPtr.Zero)
 				return;
-			startThread = new Control();
-			startThread.CreateControl();
+			if(startThread == null)
+			{
+				startThread = new Control();
+				startThread.CreateControl();
+				// The hook ends with the program, as Windows ends it with the thread that set it.
+				Application.ApplicationExit += delegate { Stop(); };
+			}
 			keyboardHookProcedure = new HookProc(KeyboardHookProc);
 			hKeyboardHook = SetWindowsHookEx(WH_KEYBOARD_LL, keyboardHookProcedure, Marshal.GetHINSTANCE(typeof(UserActivityHook).Module), 0);
 			if(hKeyboardHook == IntPtr.Zero)
 				throw new Win32Exception(Marshal.GetLastWin32Error());
-			// The hook ends with the program, as Windows ends it with the thread that set it.
-			Application.ApplicationExit += delegate { Stop(); };
 		}
 
 		public void Stop()
