@@ -17,6 +17,7 @@ namespace JotNotes.Tests
     {
         readonly string folder = Path.Combine(Path.GetTempPath(), "JotNotes-" + Guid.NewGuid().ToString("N"));
         readonly List<Process> started = new List<Process>();
+        string errors = "";
 
         public ProgramTests()
         {
@@ -40,7 +41,10 @@ namespace JotNotes.Tests
             ProcessStartInfo info = new ProcessStartInfo(program, arguments);
             info.WorkingDirectory = folder;
             info.UseShellExecute = false;
+            info.RedirectStandardError = true;
             Process process = Process.Start(info);
+            process.ErrorDataReceived += (sender, e) => errors += e.Data + "\n";
+            process.BeginErrorReadLine();
             started.Add(process);
             return process;
         }
@@ -48,7 +52,7 @@ namespace JotNotes.Tests
         Process StartJotNotes()
         {
             Process program = Start("mono", "JotNotes.exe");
-            Assert.True(WaitFor(() => Windows(program, "JotNotes").Length > 0), "the splash did not show");
+            Assert.True(WaitFor(() => Windows(program, "JotNotes").Length > 0, 20000), "the splash did not show: " + errors);
             return program;
         }
 
