@@ -37,7 +37,7 @@ namespace JotNotes.Tests
 
         public void Dispose()
         {
-            foreach (Form form in new FormCollectionCopy())
+            foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
                 if (form is Note)
                     form.Close();
             Tray.Dispose();
@@ -49,11 +49,6 @@ namespace JotNotes.Tests
             if (Directory.Exists(NotesFolder))
                 Directory.Delete(NotesFolder, true);
             File.Delete(OptionsFile);
-        }
-
-        class FormCollectionCopy : System.Collections.ArrayList
-        {
-            public FormCollectionCopy() : base(Application.OpenForms) { }
         }
 
         protected static T Get<T>(object target, string field)
