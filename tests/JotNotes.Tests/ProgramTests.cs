@@ -103,13 +103,18 @@ namespace JotNotes.Tests
         void TrayMenu(Process program, int itemAboveBottom)
         {
             string[] before = Windows(program, "");
-            Rectangle panel = Geometry(Run("xdotool", "search --onlyvisible --name ^panel$").Trim());
+            Rectangle panel = Geometry(Panel());
             Xdotool("mousemove " + (panel.Right - 13) + " " + (panel.Top + 12) + " click 3");
             string menu = null;
             Assert.True(WaitFor(() => (menu = Windows(program, "").Except(before).FirstOrDefault()) != null), "no tray menu");
             Rectangle bounds = Geometry(menu);
             Xdotool("mousemove " + (bounds.Left + bounds.Width / 2) + " " + (bounds.Bottom - itemAboveBottom));
             Xdotool("click 1");
+        }
+
+        static string Panel()
+        {
+            return Run("xdotool", "search --onlyvisible --name ^panel$").Split('\n')[0];
         }
 
         const int NewNoteItem = 75, ExitItem = 50;
@@ -161,6 +166,7 @@ namespace JotNotes.Tests
             // With the hotkeys on too, whose hook has a thread of its own here.
             File.WriteAllText(Path.Combine(folder, "options.xml"), "<Options><EnableGlobalHotKeys>True</EnableGlobalHotKeys></Options>");
             Start("trayer", "--edge bottom --align right --widthtype pixel --width 100 --heighttype pixel --height 24");
+            Assert.True(WaitFor(() => Panel().Length > 0), "trayer showed no panel: " + errors);
             Process program = StartJotNotes();
             Assert.True(WaitFor(() => Windows(program, "JotNotes").Length == 0), "the splash did not fade out");
 
