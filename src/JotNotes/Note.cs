@@ -390,16 +390,20 @@ namespace JotNotes
             {
                 DateTime now = DateTime.Now;
                 // The name is built from the clock parts with no zero padding, so a single-digit
-                // month, day, hour, minute or second adds one digit. The name is fixed on the
-                // first save, and later saves overwrite the same pair of files.
+                // month, day, hour, minute or second adds one digit. A name that a saved note
+                // already has, from the same second or from digits that run together the same
+                // way, gets a count after it. The name is fixed on the first save, and later
+                // saves overwrite the same pair of files.
                 noteFileName = string.Concat("", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
+                for (int count = 2; File.Exists(notesDirectory.FullName + Path.DirectorySeparatorChar + noteFileName + ".xml"); count++)
+                    noteFileName = string.Concat("", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second, "_", count);
                 isNewNote = true;
             }
 
             string noteInfo = "<NoteInfo>\n";
             // A blank or whitespace-only title is saved as the file name. CDATA lets the title
-            // hold < and & characters, but not the sequence ]]>.
-            noteInfo = noteInfo + "\t<Title><![CDATA[" + (noteTitleTextBox.Text.Trim().Length == 0 ? noteFileName : noteTitleTextBox.Text) + "]]></Title>\n";
+            // hold < and & characters; a ]]> in it is split across two CDATA sections.
+            noteInfo = noteInfo + "\t<Title><![CDATA[" + (noteTitleTextBox.Text.Trim().Length == 0 ? noteFileName : noteTitleTextBox.Text).Replace("]]>", "]]]]><![CDATA[>") + "]]></Title>\n";
             // Opacity is written with the current culture's decimal separator. OpenNote reads it
             // back with double.Parse in the same culture.
             noteInfo = noteInfo + "\t<Opacity>" + Opacity.ToString() + "</Opacity>\n";
@@ -488,7 +492,16 @@ namespace JotNotes
 
             // Any missing element leaves the current value as it is. A malformed number, bool or
             // coordinate pair makes the Parse call throw.
-            XPathDocument document = new XPathDocument(infoPath);
+            XPathDocument document;
+            try
+            {
+                document = new XPathDocument(infoPath);
+            }
+            catch (System.Xml.XmlException)
+            {
+                MessageBox.Show("Error: Note file unreadable: " + infoPath);
+                return;
+            }
             XPathNavigator navigator = document.CreateNavigator();
 
             XPathNodeIterator iterator = navigator.Select("NoteInfo/Title");

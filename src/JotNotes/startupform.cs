@@ -401,13 +401,20 @@ namespace JotNotes
 
 				// change the menu item text to user 
 				// notes title
-				XPathDocument xpd = new XPathDocument(note.FullName);
-				XPathNavigator xpn = xpd.CreateNavigator();
-				XPathNodeIterator xpni = xpn.Select("NoteInfo/Title");
-				if(xpni.MoveNext())
-					mi.Text = xpni.Current.Value;
-				else // this could happen if the notes file is somehow corrupted
+				try
+				{
+					XPathDocument xpd = new XPathDocument(note.FullName);
+					XPathNavigator xpn = xpd.CreateNavigator();
+					XPathNodeIterator xpni = xpn.Select("NoteInfo/Title");
+					if(xpni.MoveNext())
+						mi.Text = xpni.Current.Value;
+					else // this could happen if the notes file is somehow corrupted
+						mi.Text = note.Name;
+				}
+				catch(System.Xml.XmlException) // a malformed or partly written notes file
+				{
 					mi.Text = note.Name;
+				}
 				// Each item is inserted at the top, so the menu lists files in reverse of the
 				// directory order.
 				this.notesMI.MenuItems.Add(0, mi);

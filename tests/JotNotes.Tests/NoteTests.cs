@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -73,22 +74,30 @@ namespace JotNotes.Tests
         }
 
         [Fact]
-        public void NoteWhoseFileIsMissingGivesTheErrorMessage()
+        public void NoteWhoseFileIsMissingOrBrokenGivesTheErrorMessage()
         {
             WriteAndClose(NewNote(), "Gone", "text");
             MenuItem item = NotesMenuItem("Gone");
             foreach (string file in Directory.GetFiles(NotesFolder))
                 File.Delete(file);
             string shown = null;
-            WhenShown("MessageBoxForm", delegate (Form box)
+            Action<Form> read = delegate (Form box)
             {
                 shown = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box) as string;
                 box.Close();
-            });
+            };
+            WhenShown("MessageBoxForm", read);
 
             item.PerformClick();
 
             Assert.StartsWith("Error: Note file missing: ", shown);
+
+            // A partly written note file is listed by its file name, and opening it tells so.
+            File.WriteAllText(Path.Combine(NotesFolder, "Half.xml"), "<NoteInfo><Title><![CDATA[Ha");
+            WriteAndClose(NewNote(), "Other", "text");
+            WhenShown("MessageBoxForm", read);
+            NotesMenuItem("Half.xml").PerformClick();
+            Assert.StartsWith("Error: Note file unreadable: ", shown);
         }
 
         [Fact]
@@ -208,10 +217,12 @@ namespace JotNotes.Tests
         public void HideAllSavesAndClosesAndShowAllOpensEverySavedNote()
         {
             WriteAndClose(NewNote(), "One", "first");
-            Pump(1100); // a note's file is named by the second of its first save
             Note second = NewNote();
             WriteAndClose(second, "Two", "second");
             Contents(Open("Two")).Text = "second, changed";
+            // New notes first saved within the same second keep files of their own.
+            Contents(NewNote()).Text = "third";
+            Contents(NewNote()).Text = "fourth";
 
             TrayItem("hideAllMI").PerformClick();
             Pump(200);
@@ -220,7 +231,7 @@ namespace JotNotes.Tests
 
             TrayItem("showAllMI").PerformClick();
             Pump(200);
-            Assert.Equal(2, OpenNotes.Count);
+            Assert.Equal(4, OpenNotes.Count);
             foreach (Note note in OpenNotes)
                 Assert.True(note.Visible);
         }

@@ -122,6 +122,9 @@ namespace JotNotes.Tests
         [Fact]
         public void StartShowsTheSplashThenLivesInTheTrayAndASecondStartEnds()
         {
+            // A partly written note file does not stop the start.
+            Directory.CreateDirectory(Path.Combine(folder, "Notes"));
+            File.WriteAllText(Path.Combine(folder, "Notes", "Half.xml"), "<NoteInfo><Title><![CDATA[Ha");
             Process first = StartJotNotes();
             Assert.Equal(new Size(400, 256), Geometry(Windows(first, "JotNotes")[0]).Size);
             Assert.True(WaitFor(() => Windows(first, "JotNotes").Length == 0), "the splash did not fade out");
