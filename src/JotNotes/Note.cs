@@ -395,8 +395,9 @@ namespace JotNotes
                 // way, gets a count after it. The name is fixed on the first save, and later
                 // saves overwrite the same pair of files.
                 noteFileName = string.Concat("", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
+                string timeName = noteFileName;
                 for (int count = 2; File.Exists(notesDirectory.FullName + Path.DirectorySeparatorChar + noteFileName + ".xml"); count++)
-                    noteFileName = string.Concat("", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second, "_", count);
+                    noteFileName = timeName + "_" + count;
                 isNewNote = true;
             }
 
