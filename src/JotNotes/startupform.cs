@@ -58,7 +58,7 @@ namespace JotNotes
 			this.saveTimer.Tick += new EventHandler(saveTimer_Tick);
 
 			this.notifyIcon.Text = TITLE + " " + VERSION;
-			this.userActivityHook.KeyDown += new System.Windows.Forms.KeyEventHandler(this.userActivityHook_KeyUp);
+			this.userActivityHook.KeyDown += new System.Windows.Forms.KeyEventHandler(this.userActivityHook_KeyDown);
 		}
 
 		protected override void Dispose( bool disposing )
@@ -305,7 +305,7 @@ namespace JotNotes
 
 		}
 
-		private void userActivityHook_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
+		private void userActivityHook_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			// A hotkey needs Alt, Control and Shift held together with D, H or N.
 			if(e.Alt && e.Control && e.Shift && e.KeyCode==Keys.D)
