@@ -449,14 +449,10 @@ namespace JotNotes
 					return new DirectoryInfo(exePath);
 				case DirectoryType.Notes:
 					string notesDirectoryName = exePath + Path.DirectorySeparatorChar + "Notes";
-					DirectoryInfo notesDirectory=null;
 					// The Notes folder beside the executable is created the first time it is
 					// needed.
 					if(Directory.Exists(notesDirectoryName) == false)
-					{
-						notesDirectory = Directory.CreateDirectory(notesDirectoryName);
-						return notesDirectory;
-					}
+						return Directory.CreateDirectory(notesDirectoryName);
 					else
 						return new DirectoryInfo(notesDirectoryName);
 				default:
