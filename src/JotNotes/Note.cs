@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
-using System.Management;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml.XPath;
@@ -28,7 +26,7 @@ namespace JotNotes
         private static int frmLastWidth = 0;
         private static int frmLastHeight = 0;
         private static bool frmIsResizing = false;
-        private Rectangle frmRectangle = default(Rectangle);
+        private Rectangle frmRectangle;
         private string noteFileName;
         private bool hasChanged = false;
         private bool hasBeenDeleted = false;
