@@ -392,7 +392,7 @@ namespace JotNotes
                 // already has, from the same second or from digits that run together the same
                 // way, gets a count after it. The name is fixed on the first save, and later
                 // saves overwrite the same pair of files.
-                noteFileName = string.Concat("", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
+                noteFileName = string.Concat(now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
                 string timeName = noteFileName;
                 for (int count = 2; File.Exists(notesDirectory.FullName + Path.DirectorySeparatorChar + noteFileName + ".xml"); count++)
                     noteFileName = timeName + "_" + count;
