@@ -94,7 +94,7 @@ namespace JotNotes.Tests
 
             // A partly written note file is listed by its file name, and opening it tells so.
             File.WriteAllText(Path.Combine(NotesFolder, "Half.xml"), "<NoteInfo><Title><![CDATA[Ha");
-            WriteAndClose(NewNote(), "Other", "text");
+            TrayItem("refreshNotesMI").PerformClick();
             WhenShown("MessageBoxForm", read);
             NotesMenuItem("Half.xml").PerformClick();
             Assert.StartsWith("Error: Note file unreadable: ", shown);
